@@ -66,20 +66,17 @@ public static class Engine
         {
             Awaken(obj);
         }
-        foreach (Component component in Live())
+        foreach (Component component in Live(false))
         {
-            if (!component.started)
-            {
-                component.started = true;
-                Call(component, "Start", null);
-            }
+            component.started = true;
+            Call(component, "Start", null);
         }
-        foreach (Component component in Live())
+        foreach (Component component in Live(true))
         {
             Call(component, "FixedUpdate", null);
             (component as Rigidbody2D)?.Step(deltaTime);
         }
-        foreach (Component component in Live())
+        foreach (Component component in Live(true))
         {
             Call(component, "Update", null);
         }
@@ -114,14 +111,15 @@ public static class Engine
         SceneManagement.SceneManager.Loaded(name);
     }
 
-    static List<Component> Live()
+    /// <summary>The started, or not yet started, enabled components of the active objects.</summary>
+    static List<Component> Live(bool started)
     {
         var live = new List<Component>();
         foreach (GameObject obj in scene)
         {
             if (obj.activeInHierarchy)
             {
-                live.AddRange(obj.components.FindAll(c => !(c is Behaviour b) || b.enabled));
+                live.AddRange(obj.components.FindAll(c => c.started == started && (!(c is Behaviour b) || b.enabled)));
             }
         }
         return live;
