@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 /// <summary>
@@ -52,10 +53,10 @@ public class Health : MonoBehaviour
     }
 
     private void Despawn() {
-        // The gradient keeps the sprite's colour and fades alpha from 1 to 0, so the explosion
-        // takes the tank's colour.
+        // The gradient keeps the tank's colour, which SpawnPlayer sets on the material, and fades
+        // alpha from 1 to 0, so the explosion takes the tank's colour.
         Gradient grad = new Gradient();
-        var Color=GetComponent<SpriteRenderer>().color;
+        var Color=GetComponent<SpriteRenderer>().material.color;
         var colors= new GradientColorKey[2];
         colors[0].color = Color;
         colors[0].time = 0.0f;
@@ -88,5 +89,12 @@ public class Health : MonoBehaviour
 
     public void GiveShield(float duration) {
         IsShielded = true;
+        StartCoroutine(Unshield(duration));
+    }
+
+    IEnumerator Unshield(float time)
+    {
+        yield return new WaitForSeconds(time);
+        IsShielded = false;
     }
 }

@@ -25,7 +25,6 @@ public class Renderer : Component
 
 public class SpriteRenderer : Renderer
 {
-    public Color color = new Color(1, 1, 1, 1);
 }
 
 public class ParticleSystem : Component
