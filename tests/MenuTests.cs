@@ -12,6 +12,8 @@ public class MenuTests
     public static void Menu(params string[] commands)
     {
         GameData.Players = 0;
+        GameData.GridSize = 10;
+        GameData.Damage = 55;
         GameData.Mode = GameData.GameMode.Skirmish;
         Host.Load("MainMenu");
         Run(commands);
@@ -67,7 +69,6 @@ public class MenuTests
         Run("set GameMode 9");
         Assert.Equal(GameData.GameMode.Skirmish, GameData.Mode);
         Assert.Equal(new[] { "Game Mode error, unrecognised game mode entered." }, Alerts());
-        Run("set MapSize 10", "set Damage 55");
     }
 
     [Fact]

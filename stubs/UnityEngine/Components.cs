@@ -63,7 +63,7 @@ public class ParticleSystem : Component
 public class AudioSource : Behaviour
 {
     public float volume = 1;
-    public bool isPlaying { get; private set; }
+    bool isPlaying;
     float start, stopped;
 
     public float time
@@ -92,11 +92,10 @@ public enum ForceMode2D
 public class Rigidbody2D : Component
 {
     public Vector2 velocity;
-    /// <summary>Degrees a second.</summary>
-    public float angularVelocity;
     public float drag, angularDrag;
     Vector2 force;
-    float torque;
+    /// <summary>The turn in degrees a second.</summary>
+    float torque, angularVelocity;
 
     public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
     {

@@ -197,7 +197,7 @@ public class WaitForSeconds
 public static class Time
 {
     public static float deltaTime;
-    public static float time;
+    internal static float time;
 }
 
 public enum KeyCode

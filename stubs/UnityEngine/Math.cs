@@ -95,8 +95,6 @@ public struct Color
         this.b = b;
         this.a = a;
     }
-
-    public override string ToString() => $"RGBA({this.r:F3}, {this.g:F3}, {this.b:F3}, {this.a:F3})";
 }
 
 public struct GradientColorKey
