@@ -47,11 +47,11 @@ public static class Host
             case "click" when obj?.GetComponent<Button>() != null:
                 obj.GetComponent<Button>().onClick.Invoke();
                 break;
-            case "set" when obj?.GetComponent<Slider>() != null && words.Length > 2:
-                obj.GetComponent<Slider>().value = float.Parse(words[2], CultureInfo.InvariantCulture);
+            case "set" when obj?.GetComponent<Slider>() != null && float.TryParse(words.ElementAtOrDefault(2), NumberStyles.Float, CultureInfo.InvariantCulture, out float value):
+                obj.GetComponent<Slider>().value = value;
                 break;
-            case "set" when obj?.GetComponent<Dropdown>() != null && words.Length > 2:
-                obj.GetComponent<Dropdown>().value = int.Parse(words[2]);
+            case "set" when obj?.GetComponent<Dropdown>() != null && int.TryParse(words.ElementAtOrDefault(2), out int index):
+                obj.GetComponent<Dropdown>().value = index;
                 break;
             case "hold" when Enum.TryParse(name, out key):
                 Input.SetKey(key, true);

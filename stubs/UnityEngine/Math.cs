@@ -44,7 +44,7 @@ public struct Quaternion
 {
     public float x, y, z, w;
 
-    public Quaternion(float x, float y, float z, float w)
+    internal Quaternion(float x, float y, float z, float w)
     {
         this.x = x;
         this.y = y;
@@ -65,7 +65,7 @@ public struct Quaternion
         return Turn(euler.y, 0, 1, 0) * Turn(euler.x, 1, 0, 0) * Turn(euler.z, 0, 0, 1);
     }
 
-    public static Quaternion Inverse(Quaternion q) => new Quaternion(-q.x, -q.y, -q.z, q.w);
+    internal static Quaternion Inverse(Quaternion q) => new Quaternion(-q.x, -q.y, -q.z, q.w);
 
     public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(
         a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,

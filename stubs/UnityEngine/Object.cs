@@ -186,8 +186,8 @@ public class MonoBehaviour : Behaviour
 
 public class Transform : Component
 {
-    public Vector3 localPosition;
-    public Quaternion localRotation = Quaternion.identity;
+    internal Vector3 localPosition;
+    internal Quaternion localRotation = Quaternion.identity;
     public Vector3 localScale = new Vector3(1, 1, 1);
     internal List<Transform> children = new List<Transform>();
     Transform parent_;
