@@ -22,8 +22,9 @@ public class GameController : MonoBehaviour
     public void PlayerDestroyed()
     {
         this.PlayersLeft -= 1;
-        // The round ends at one survivor or at none, if the last two die together.
-        if (this.PlayersLeft <= 1)
+        // The round ends once, when the count reaches one survivor; if the last two die together,
+        // the count passes one and then zero, and the wait finds nobody to score.
+        if (this.PlayersLeft == 1)
         {
             StartCoroutine(WaitAndStartNext(this.PlayersLeft));
         }
@@ -104,9 +105,9 @@ public class GameController : MonoBehaviour
         for (int n=0;n<GameData.Players;n++) {
             this.SpawnPlayer(n,SpawnPoints[n],GameData.Scores[n].Color,GameData.Scores[n].InputKeys);
         }
-        // GridSize is an int, so 15 gives a size of 7; the camera sits at the grid centre.
-        this.camera.GetComponent<Camera>().orthographicSize=GameData.GridSize/2;
-        this.camera.transform.position = new Vector3(GameData.GridSize/2,GameData.GridSize/2,-10);
+        // Half the grid as a float, so 15 gives a size of 7.5; the camera sits at the grid centre.
+        this.camera.GetComponent<Camera>().orthographicSize=GameData.GridSize/2f;
+        this.camera.transform.position = new Vector3(GameData.GridSize/2f,GameData.GridSize/2f,-10);
         this.ShowScores();
     }
 }

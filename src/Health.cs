@@ -30,7 +30,8 @@ public class Health : MonoBehaviour
 
     public void takeDamage(float damage)
     {
-        if(!IsShielded)
+        // A tank already at zero takes no more hits while its Destroy waits for the frame's end.
+        if(!IsShielded && this.health > 0)
         {
             this.health-=damage;
             this.bar.SetHealth(this.health);
@@ -78,6 +79,7 @@ public class Health : MonoBehaviour
     {
         // Healing is capped at maxHealth.
         this.health = clamp(this.health + newHealth, this.maxHealth);
+        this.bar.SetHealth(this.health);
     }
 
     private float clamp(float val, float max) {

@@ -162,7 +162,7 @@ public class MainMenuController : MonoBehaviour
         tran.localScale = new Vector3(oriScale.x,0.0001f,oriScale.z);
         while (tran.localScale.y < oriScale.y) {
             yield return new WaitForSeconds(0.01f);
-            tran.localScale += new Vector3(0,0.1f*oriScale.x,0);
+            tran.localScale += new Vector3(0,0.1f*oriScale.y,0);
         }
         tran.localScale = oriScale;
     }

@@ -20,9 +20,8 @@ public class MapGenerator : MonoBehaviour
     {
         MapSize = GameData.GridSize;
 		MakeBorder();
-        // Floor is centred with integer division, so an odd size like 9 puts it at 4 rather than
-        // 4.5.
-        Instantiate(FloorPrefab, new Vector3(MapSize / 2, MapSize / 2, 0), Quaternion.identity).transform.localScale = new Vector3(MapSize, MapSize, 1);
+        // Floor is centred on the grid, so an odd size like 9 puts it at 4.5.
+        Instantiate(FloorPrefab, new Vector3(MapSize / 2f, MapSize / 2f, 0), Quaternion.identity).transform.localScale = new Vector3(MapSize, MapSize, 1);
         // Interior lines only run from 1 to MapSize-1, since index 0 and MapSize are covered by
         // the border.
         for (int x = 1; x < MapSize; x++)
