@@ -41,11 +41,11 @@ public class AutoScrollHorizontal : MonoBehaviour
 
     void makeClone()
     {
-        float y = GetBottomofStack();
+        float x = GetBottomofStack();
         GameObject newClone = Instantiate(text, this.transform);
         this.copies.Add(newClone.GetComponent<RectTransform>());
         newClone.SetActive(true);
-        newClone.GetComponent<RectTransform>().anchoredPosition = new Vector2(y, 0);
+        newClone.GetComponent<RectTransform>().anchoredPosition = new Vector2(x, 0);
         RectTransform curtop = this.copies[0];
         // At most one lead copy is dropped per new clone.
         if (curtop.anchoredPosition.x > curtop.sizeDelta.x) {

@@ -6,12 +6,12 @@ public class ChangeColor : MonoBehaviour
     public Gradient grad;
     public bool bounces;
 
-    private Camera img;
+    private Camera camera;
     private float curTime;
 
     void Start()
     {
-        this.img = this.gameObject.GetComponent<Camera>();
+        this.camera = this.gameObject.GetComponent<Camera>();
     }
 
     // Update is called once per frame
@@ -20,6 +20,6 @@ public class ChangeColor : MonoBehaviour
         // Wraps between 0 and 1 along the gradient; a speed of 4 completes a cycle every quarter
         // second.
         this.curTime = (this.curTime + Time.deltaTime*speed)%1;
-        this.img.backgroundColor = this.grad.Evaluate(this.curTime);
+        this.camera.backgroundColor = this.grad.Evaluate(this.curTime);
     }
 }
