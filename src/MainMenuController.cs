@@ -49,7 +49,7 @@ public class MainMenuController : MonoBehaviour
                 if (jointabs[n].hasBeenActivated) {
                     // The colour name comes from colorArr at the dropdown index, and the keys from
                     // the tab's layout name.
-                    GameData.Scores[i++] = new PlayerData(this.colorArr[jointabs[n].colorChosen.value],InputSetup.GetInputs(jointabs[n].conts));;
+                    GameData.Scores[i++] = new PlayerData(this.colorArr[jointabs[n].colorChosen.value],InputSetup.GetInputs(jointabs[n].conts));
                 }
             }
             SceneManager.LoadScene(gameSceneName);

@@ -59,7 +59,7 @@ public class MapGenerator : MonoBehaviour
 			xOffset = 0;
 			yOffset = 0.5f;
 		}
-		Instantiate(wall, new Vector3(pos.x + xOffset, pos.y + yOffset, 0), rot, par).GetComponent<SpriteRenderer>();
+		Instantiate(wall, new Vector3(pos.x + xOffset, pos.y + yOffset, 0), rot, par);
 	}
 
 	void Fill(Vector3 startpos, Vector3 dir, int num, Quaternion wallRotation)
